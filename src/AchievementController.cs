@@ -25,6 +25,7 @@ public class AchievementController : MonoBehaviour
     void Awake () 
     {
 	    _coinsTotal = PlayerPrefs.GetInt("CoinsTotal", 0);
+        Social.localUser.Authenticate((bool success) => { });
     }
 
     void LevelUp(int level)
@@ -57,6 +58,7 @@ public class AchievementController : MonoBehaviour
         var achiev = string.Empty;
         // Negative amounts lower the running total.
         _coinsTotal += amount;
+        PlayerPrefs.SetInt("CoinsTotal", _coinsTotal);
         // Only the highest tier reached is reported per change; a total of 26000 reports MANAGER,
         // not DIRECTOR.
         if (_coinsTotal >= 50000)

@@ -57,7 +57,9 @@ public class Shovel : MonoBehaviour
         if (IsValid(col.tag))
         {
             initialDeviation = transform.rotation.eulerAngles.z;
-            // Raw eulers are 0..360, so the clamp leaves 0 for every angle except exactly 0.
+            // Converted to -180..180 as in OnTriggerExit, then clamped so an entry tipped upwards counts from 0.
+            if (initialDeviation > 180.0f)
+                initialDeviation -= 360.0f;
             initialDeviation = Mathf.Clamp(initialDeviation, -180, 0);
         }
     }

@@ -1,0 +1,4 @@
+namespace Bigfoot {
+	public static class With {
+	}
+}

@@ -1,0 +1,56 @@
+using UnityEngine;
+using UnityEngine.Types;
+using UnityStandardAssets.Cameras;
+
+/// <summary>
+/// Touch and tilt driving controls; the base of the vehicle control screens and the steamroller's own.
+/// </summary>
+public class ControlsUI : MonoBehaviour {
+	public TouchScreenVal AccelerateButton;
+	public TouchScreenVal BrakeButton;
+	public float TiltSensitivity = 1;
+
+	protected FreeLookCam _freeCam;
+
+	void Start() {
+		_freeCam = FindObjectOfType<FreeLookCam>();
+	}
+
+	void Update() {
+		if (Input.touchCount > 0) {
+			for (int i = 0; i < Input.touchCount; i++) {
+				Touch t = Input.GetTouch(i);
+
+				if (AccelerateButton.OnTouchPress(t)) {
+					MovementEvents.Accelerate(1);
+				} else if (BrakeButton.OnTouchPress(t)) {
+					MovementEvents.Accelerate(-1);
+				} else {
+					// A touch on no button cuts the throttle and pans the free camera towards the touched half.
+					MovementEvents.Accelerate(0);
+					if (t.position.x > Screen.width / 2) {
+						_freeCam.x = 1;
+					} else {
+						_freeCam.x = -1;
+					}
+				}
+			}
+		} else {
+			_freeCam.x = 0;
+			MovementEvents.Accelerate(0);
+		}
+
+		Vector3 tilt = Vector3.zero;
+		tilt.x = Input.acceleration.x;
+		if (tilt.sqrMagnitude > 1.0f) {
+			tilt.Normalize();
+		}
+
+		MovementEvents.Steer(tilt.x * TiltSensitivity);
+	}
+
+	public virtual void OnGUI() {
+		AccelerateButton.Draw();
+		BrakeButton.Draw();
+	}
+}
