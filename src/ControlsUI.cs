@@ -11,6 +11,7 @@ public class ControlsUI : MonoBehaviour {
 	public float TiltSensitivity = 1;
 
 	protected FreeLookCam _freeCam;
+	private bool _showControllers = true;
 
 	void Start() {
 		_freeCam = FindObjectOfType<FreeLookCam>();
@@ -49,8 +50,42 @@ public class ControlsUI : MonoBehaviour {
 		MovementEvents.Steer(tilt.x * TiltSensitivity);
 	}
 
+	/// <summary>
+	/// Hidden while paused or after a level ends, as on the other control screens.
+	/// </summary>
 	public virtual void OnGUI() {
-		AccelerateButton.Draw();
-		BrakeButton.Draw();
+		if (_showControllers) {
+			AccelerateButton.Draw();
+			BrakeButton.Draw();
+		}
+	}
+
+	void HideControllers() {
+		_showControllers = false;
+	}
+
+	void ShowControllers() {
+		_showControllers = true;
+	}
+
+	void LevelOver(MissionDTO dto) {
+		_showControllers = false;
+	}
+
+	/// <summary>
+	/// The subclasses' own OnEnable and OnDisable replace these, so only the steamroller's screen uses them.
+	/// </summary>
+	void OnEnable() {
+		GameEvents.OnPause += HideControllers;
+		GameEvents.OnResume += ShowControllers;
+		GameEvents.OnLevelCompleted += LevelOver;
+		GameEvents.OnLevelLost += HideControllers;
+	}
+
+	void OnDisable() {
+		GameEvents.OnPause -= HideControllers;
+		GameEvents.OnResume -= ShowControllers;
+		GameEvents.OnLevelCompleted -= LevelOver;
+		GameEvents.OnLevelLost -= HideControllers;
 	}
 }
