@@ -127,6 +127,10 @@ public class ControlUICrane : ControlsUI
 	/// </summary>
 	public override void OnGUI()
 	{
+		// Nothing is drawn while paused or after the level ends.
+		if (!_showControllers)
+			return;
+
 		if (!isOnGround)
 		{
 			AccelerateButton.Draw();

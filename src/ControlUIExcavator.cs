@@ -146,6 +146,10 @@ public class ControlUIExcavator : ControlsUI
 	/// </summary>
 	public override void OnGUI()
 	{
+		// Nothing is drawn while paused or after the level ends.
+		if (!_showControllers)
+			return;
+
 		if (isOnGround)
 		{
             UnlockFromGround.Draw();
@@ -169,7 +173,7 @@ public class ControlUIExcavator : ControlsUI
 	}
 
 	/// <summary>
-	/// These flags are set by game events, but this OnGUI does not test them.
+	/// These flags are set by game events and tested by OnGUI.
 	/// </summary>
 	void HideControllers()
 	{
