@@ -141,7 +141,10 @@ public class Player {
 			Rect r = drawn.Key;
 			_output.WriteLine(string.Format(CultureInfo.InvariantCulture, "  button {0} at {1} {2}", drawn.Value.name, r.x + r.width / 2, Screen.height - r.y - r.height / 2));
 		}
-		_output.WriteLine("coins " + PlayerPrefs.GetInt("Coins", 0) + " cash " + PlayerPrefs.GetInt("Cash", 0));
+		// The menu shows the inventory's formatted balances; a level shows the saved ones.
+		InventoryController inventory = UnityEngine.Object.FindObjectOfType<InventoryController>();
+		_output.WriteLine(inventory != null ? "coins " + inventory.Coins + " cash " + inventory.Cash
+			: "coins " + PlayerPrefs.GetInt("Coins", 0) + " cash " + PlayerPrefs.GetInt("Cash", 0));
 	}
 
 	/// <summary>

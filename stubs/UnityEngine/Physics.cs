@@ -38,7 +38,6 @@ namespace UnityEngine {
 
 	public struct RaycastHit {
 		public Vector3 point, normal;
-		public Collider collider;
 	}
 
 	public static class Physics {
@@ -71,7 +70,7 @@ namespace UnityEngine {
 				nearest = enter;
 				float[] normal = new float[3];
 				normal[axis] = d[axis] > 0 ? -1 : 1;
-				hit = new RaycastHit { point = ray.origin + ray.direction * enter, normal = new Vector3(normal[0], normal[1], normal[2]), collider = box };
+				hit = new RaycastHit { point = ray.origin + ray.direction * enter, normal = new Vector3(normal[0], normal[1], normal[2]) };
 			}
 			return nearest < float.MaxValue;
 		}
