@@ -22,6 +22,14 @@ public class MenuTests {
 		return play.Folder + "/mission" + i;
 	}
 
+	/// <summary>Saves contract i as won at the given time, as a won contract comes back to the menu.</summary>
+	static void SaveWon(Play play, int i, DateTime startingTime) {
+		MissionDTO dto = Serializer.LoadSerializableObjectFromFile<MissionDTO>(MissionFile(play, i));
+		dto.LevelWon = true;
+		dto.StartingTime = startingTime;
+		Serializer.SaveSerializableObjectToFile(dto, MissionFile(play, i));
+	}
+
 	[Fact]
 	public void Job01_SplashFadesTheLogoThenOpensTheMenu() {
 		var play = new Play("");
@@ -211,10 +219,7 @@ public class MenuTests {
 	[Fact]
 	public void WonContractWhoseWaitIsOverPaysOnStart() {
 		var play = new Play();
-		MissionDTO dto = Serializer.LoadSerializableObjectFromFile<MissionDTO>(MissionFile(play, 0));
-		dto.LevelWon = true;
-		dto.StartingTime = DateTime.Now.AddMinutes(-2);
-		Serializer.SaveSerializableObjectToFile(dto, MissionFile(play, 0));
+		SaveWon(play, 0, DateTime.Now.AddMinutes(-2));
 		new Play("wait 3.1", play.Folder);
 		Assert.Equal(5, PlayerPrefs.GetInt("Coins", 0));
 		Assert.Equal("1500", Play.Text("ContractCash"));
@@ -254,10 +259,7 @@ public class MenuTests {
 	[Fact]
 	public void SpeedUpPriceCountsMinutesAndSixSecondSteps() {
 		var play = new Play();
-		MissionDTO dto = Serializer.LoadSerializableObjectFromFile<MissionDTO>(MissionFile(play, 2));
-		dto.LevelWon = true;
-		dto.StartingTime = DateTime.Now.AddSeconds(-27);
-		Serializer.SaveSerializableObjectToFile(dto, MissionFile(play, 2));
+		SaveWon(play, 2, DateTime.Now.AddSeconds(-27));
 		new Play("wait 3.1\nclick Mission(Clone)#3", play.Folder);
 		Assert.Equal("18", Play.Text("SpeedUpPrice"));
 	}
