@@ -296,6 +296,7 @@ public class GameController:Singleton<GameController> {
 			NextStep();
 		} else {
 			_dto.LevelWon = true;
+			TimerLabel.enabled = false;
 			GameEvents.LevelCompleted(_dto);
 			
 		}

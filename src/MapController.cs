@@ -30,6 +30,7 @@ public class MapController : MonoBehaviour {
 
     void LoadLastMissions() {
         _currentMissions = new List<MissionDTO>();
+        List<MissionDTO> toComplete = new List<MissionDTO>();
         
         // Exactly three mission slots are kept, saved as files mission0 to mission2; a missing
         // file is replaced by a newly generated mission.
@@ -49,7 +50,7 @@ public class MapController : MonoBehaviour {
                     startingTime = button.Dto.StartingTime;
                     var timeWorking = DateTime.Now - startingTime;
                     if (timeWorking.TotalMinutes >= button.Dto.MinutesToCompletion) {
-                        CompleteMission(dto);
+                        toComplete.Add(dto);
                     } else {
                         button.ActivateTimer(startingTime, new TimeSpan(0, button.Dto.MinutesToCompletion, 0) - timeWorking);
                     }
@@ -57,6 +58,9 @@ public class MapController : MonoBehaviour {
             } else {
                 GenerateMission();
             }
+        }
+        foreach (MissionDTO dto in toComplete) {
+            CompleteMission(dto);
         }
         
         SaveLastMissions();

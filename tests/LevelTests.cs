@@ -161,7 +161,8 @@ public class LevelTests {
 		Assert.Equal(0, notice.localPosition.y);
 		play.Do("wait 0.8");
 		Assert.Equal(-500, notice.localPosition.y);
-		Contract(1).Do(Boxes);
+		Contract(1).Do(Boxes + "\nwait 121");
+		Assert.False(Play.Shown("LostPanel"));
 		Assert.Equal(new[] { "1500", "5", "1200", "Come back in 1 minutes for the reward" }, new[] { "WonCash", "WonCoin", "WonXP", "WonWait" }.Select(Play.Text));
 		Assert.Equal(1, PlayerPrefs.GetInt("contract1completed", 0));
 		Assert.True(GameController.Instance._dto.LevelWon && GameController.Instance._dto.Steps[0].IsCompleted);

@@ -224,6 +224,7 @@ public class MenuTests {
 		Assert.Equal(5, PlayerPrefs.GetInt("Coins", 0));
 		Assert.Equal("1500", Play.Text("ContractCash"));
 		Assert.Equal(new[] { 1, 2, 3 }, Contracts().Select(d => d.LevelNumber).OrderBy(n => n));
+		Assert.Equal(3, Enumerable.Range(0, 3).Select(i => Serializer.LoadSerializableObjectFromFile<MissionDTO>(MissionFile(play, i)).SpawnPosition).Distinct().Count());
 	}
 
 	[Fact]
