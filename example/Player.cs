@@ -49,6 +49,7 @@ public class Player {
 				Collider collider = button.GetComponent<Collider>();
 				if (collider != null && collider.enabled) {
 					button.SendMessage("OnClick");
+					Engine.Frame();
 				} else {
 					_output.WriteLine(a[1] + " is not clickable");
 				}
@@ -87,6 +88,10 @@ public class Player {
 				for (int i = 0; i < int.Parse(a[3]); i++) {
 					hit.SendMessage("OnParticleCollision", particles.gameObject);
 				}
+				break;
+			case "pos":
+				Transform t = Need(a[1]).transform;
+				_output.WriteLine(a[1] + " at " + t.position + " angles " + t.localEulerAngles);
 				break;
 			case "show":
 				Show();

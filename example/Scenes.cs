@@ -230,7 +230,7 @@ public static class Scenes {
 		Off(game.LostPanel);
 
 		game.GrassGrid = Slots("GrassGrid", "Grass", 8, i => new Vector3(-30 + (i % 4) * 20, 0, 10 + (i / 4) * 20));
-		game.Streets = Slots("Streets", "Street", 6, i => new Vector3(-50 + i * 20, 0, -20));
+		game.Streets = Slots("Streets", "Street", 38, i => new Vector3(-50 + (i % 6) * 20, 0, -20 - (i / 6) * 10));
 		game.MoreBoxesAreas = Slots("MoreBoxesAreas", "BoxArea", 3, i => new Vector3(70, 0, -20 + i * 20));
 		if (cranes) {
 			game.CraneBoxesAreas = Slots("CraneBoxesAreas", "CraneArea", 4, i => new Vector3(-70, 0, -30 + i * 20));

@@ -272,6 +272,21 @@ public class LevelTests {
 	}
 
 	[Fact]
+	public void Streets_HoldAGeneratedStepOfTheLargestSize() {
+		string folder = new Play().Folder;
+		MissionDTO dto = Serializer.LoadSerializableObjectFromFile<MissionDTO>(folder + "/mission0");
+		dto.Steps = new[] { new Step { TypeVehicle = MissionType.STEAMROLLER, Amount = 19 }, new Step { TypeVehicle = MissionType.STEAMROLLER, Amount = 19 } };
+		Serializer.SaveSerializableObjectToFile(dto, folder + "/mission0");
+		Play play = new Play("", folder);
+		PlayerPrefs.SetInt("VehicleSTEAMROLLER", 1);
+		play.Do("wait 3.1\nclick Mission(Clone)#1\nclick Play\nwait 0.1");
+		for (int i = 1; i <= 38; i++) {
+			play.Do("trigger StreetPiece(Clone)#" + i + " Roller\nwait 0.02");
+		}
+		Assert.True(GameController.Instance._dto.LevelWon);
+	}
+
+	[Fact]
 	public void CraneArm_SecondStageMovesOnlyAfterTheFirstAndBack() {
 		Play play = Crane().Do(Lock + "\ntouch 1175 445\nwait 1");
 		Transform one = Play.Find("Stage1").transform, two = Play.Find("Stage2").transform;

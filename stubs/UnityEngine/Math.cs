@@ -36,7 +36,7 @@ namespace UnityEngine {
 		public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
 		public static Vector3 operator *(float d, Vector3 a) { return a * d; }
 		public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
-		public override string ToString() { return string.Format("({0:0.##}, {1:0.##}, {2:0.##})", x, y, z); }
+		public override string ToString() { return string.Format(System.Globalization.CultureInfo.InvariantCulture, "({0:0.##}, {1:0.##}, {2:0.##})", x, y, z); }
 	}
 
 	/// <summary>Rotation; Euler angles apply z, then x, then y, as in Unity.</summary>
@@ -77,7 +77,7 @@ namespace UnityEngine {
 
 		static float Wrap(double radians) {
 			float degrees = (float)(radians * Mathf.Rad2Deg) % 360f;
-			if (degrees < 0) degrees += 360f;
+			if (degrees <= 0) degrees += 360f;
 			return degrees >= 359.9999f ? 0 : degrees;
 		}
 
