@@ -55,11 +55,11 @@ public class Player {
 				}
 				break;
 			case "touch":
-				Input.SetTouch(new Vector2(Number(a[1]), Number(a[2])));
+				Input.SetTouch(new Vector2(Number(a[1]), Number(a[2])), a.Length > 3 ? (int)Number(a[3]) : 0);
 				Engine.Frame();
 				break;
 			case "release":
-				Input.ReleaseTouch();
+				Input.ReleaseTouch(a.Length > 1 ? (int)Number(a[1]) : 0);
 				Engine.Frame();
 				break;
 			case "tilt":

@@ -27,8 +27,12 @@ public class ControlUICrane : ControlsUI
 	void Update ()
 	{
 
-		if (Input.touchCount > 0)
+		// Hidden controls take no touches.
+		if (_showControllers && Input.touchCount > 0)
 		{
+			// Camera and throttle rest unless a touch this frame sets them, so a lifted finger stops them.
+			_freeCam.x = 0;
+			MovementEvents.Accelerate(0);
 			// Each touch is checked in turn, so two fingers can drive two controls in the same
 			// frame.
 			for (int i = 0; i < Input.touchCount; i++)
@@ -86,7 +90,6 @@ public class ControlUICrane : ControlsUI
 					}
 					else
 					{
-						MovementEvents.Accelerate(0);
 						float xPos = t.position.x;
 						if (xPos > Screen.width / 2)
 						{
@@ -108,7 +111,7 @@ public class ControlUICrane : ControlsUI
 		}
 		else
 		{
-			// With no touches the camera and throttle both reset to zero.
+			// With no touches, or the controls hidden, the camera and throttle both reset to zero.
 			_freeCam.x = 0;
 			MovementEvents.Accelerate(0);
 		}

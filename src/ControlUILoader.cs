@@ -16,8 +16,12 @@ public class ControlUILoader : ControlsUI
 	void Update ()
 	{
 
-		if (Input.touchCount > 0)
+		// Hidden controls take no touches.
+		if (_showControllers && Input.touchCount > 0)
 		{
+			// Camera and throttle rest unless a touch this frame sets them, so a lifted finger stops them.
+			_freeCam.x = 0;
+			MovementEvents.Accelerate(0);
 			for (int i = 0; i < Input.touchCount; i++)
 			{
 				Touch t = Input.GetTouch(i);
@@ -42,9 +46,7 @@ public class ControlUILoader : ControlsUI
 				}
 				else
 				{
-					// A touch on no button steers the free camera by screen half and cuts the
-					// throttle.
-					MovementEvents.Accelerate(0);
+					// A touch on no button steers the free camera by screen half.
 					float xPos = t.position.x;
 					if (xPos > Screen.width / 2)
 					{

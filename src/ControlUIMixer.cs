@@ -16,8 +16,12 @@ public class ControlUIMixer : ControlsUI
 	void Update ()
 	{
 
-		if (Input.touchCount > 0)
+		// Hidden controls take no touches.
+		if (_showControllers && Input.touchCount > 0)
 		{
+			// Camera and throttle rest unless a touch this frame sets them, so a lifted finger stops them.
+			_freeCam.x = 0;
+			MovementEvents.Accelerate(0);
 			for (int i = 0; i < Input.touchCount; i++)
 			{
 				Touch t = Input.GetTouch(i);
@@ -40,9 +44,7 @@ public class ControlUIMixer : ControlsUI
 				}
 				else
 				{
-					// Any other touch cuts the throttle and pans the free camera towards the
-					// touched half.
-					MovementEvents.Accelerate(0);
+					// Any other touch pans the free camera towards the touched half.
 					float xPos = t.position.x;
 					if (xPos > Screen.width / 2)
 					{

@@ -18,7 +18,11 @@ public class ControlsUI : MonoBehaviour {
 	}
 
 	void Update() {
-		if (Input.touchCount > 0) {
+		// Hidden controls take no touches.
+		if (_showControllers && Input.touchCount > 0) {
+			// Camera and throttle rest unless a touch this frame sets them, so a lifted finger stops them.
+			_freeCam.x = 0;
+			MovementEvents.Accelerate(0);
 			for (int i = 0; i < Input.touchCount; i++) {
 				Touch t = Input.GetTouch(i);
 
@@ -27,8 +31,7 @@ public class ControlsUI : MonoBehaviour {
 				} else if (BrakeButton.OnTouchPress(t)) {
 					MovementEvents.Accelerate(-1);
 				} else {
-					// A touch on no button cuts the throttle and pans the free camera towards the touched half.
-					MovementEvents.Accelerate(0);
+					// A touch on no button pans the free camera towards the touched half.
 					if (t.position.x > Screen.width / 2) {
 						_freeCam.x = 1;
 					} else {

@@ -140,6 +140,10 @@ public class GameController:Singleton<GameController> {
 					} else {
 						gameplayArea = AddGameplayArea(area, true, false);
 					}
+					// With no free slot left the step's area can't be placed, so the step is laid out no further.
+					if (gameplayArea == null) {
+						continue;
+					}
 					
 					gameplayArea.GetComponentInChildren<ActionArea>().MaterialObjective = step.Amount;
 					
@@ -168,6 +172,9 @@ public class GameController:Singleton<GameController> {
 				if (FillAreas.Length > 0) {
 					GameObject area = FillAreas[UnityEngine.Random.Range(0, FillAreas.Length)];
 					GameObject fillArea = AddGameplayArea(area, true, true);
+					if (fillArea == null) {
+						continue;
+					}
 					foreach (var actionArea in fillArea.GetComponentsInChildren<ActionArea>()) {
 						// Integer division splits the total across the fill points; for Amount
 						// 1200 and 4 points each needs 300, and any remainder is dropped.
@@ -180,6 +187,9 @@ public class GameController:Singleton<GameController> {
 					AddGameplayArea(dirtArea, true, true);
 					GameObject containersArea = Containers[UnityEngine.Random.Range(0, Containers.Length)];
 					GameObject addedArea = AddGameplayArea(containersArea, true, false);
+					if (addedArea == null) {
+						continue;
+					}
 					// Containers prefab is tipped -90 degrees about X after placement.
 					addedArea.transform.Rotate(Vector3.right, -90);
 					foreach (var actionArea in addedArea.GetComponentsInChildren<ActionArea>()) {
@@ -195,6 +205,9 @@ public class GameController:Singleton<GameController> {
 						gameplayArea = AddCraneArea(area, true);
 					} else {
 						gameplayArea = AddCraneArea(area, true);
+					}
+					if (gameplayArea == null) {
+						continue;
 					}
 					
 					ActionArea acArea = gameplayArea.GetComponentInChildren<ActionArea>();

@@ -25,6 +25,20 @@ public class LevelTests {
 			+ "\nwait 0.5\nrelease\nparticles Container(Clone) FallingDirt 100\nwait 0.1");
 	}
 
+	/// <summary>Plays the first saved contract, given these steps, in the given scene.</summary>
+	static Play Saved(string scene, params Step[] steps) {
+		string folder = new Play().Folder;
+		MissionDTO dto = Serializer.LoadSerializableObjectFromFile<MissionDTO>(folder + "/mission0");
+		dto.Steps = steps;
+		dto.SceneName = scene;
+		Serializer.SaveSerializableObjectToFile(dto, folder + "/mission0");
+		Play play = new Play("", folder);
+		foreach (Step step in steps) {
+			PlayerPrefs.SetInt("Vehicle" + step.TypeVehicle, 1);
+		}
+		return play.Do("wait 3.1\nclick Mission(Clone)#1\nclick Play\nwait 0.1");
+	}
+
 	/// <summary>Holds a touch ("X Y\nwait S") and returns the part's local angles in -180..180.</summary>
 	static Vector3 Hold(Play play, string touch, string part) {
 		play.Do("touch " + touch);
@@ -83,6 +97,11 @@ public class LevelTests {
 		Near(new Vector3(0, 0.5f, -1.68f), lift.localPosition);
 		play.Do("release\ntrigger DropArea(Clone) Box(Clone)#1");
 		Assert.Equal("1/3", Label());
+		play.Do("wait 0.1\ntouch 1175 85\ntouch 300 400 1\nwait 0.1");
+		Assert.Equal(10, loader.GetComponent<Rigidbody>().velocity.magnitude, 3);
+		Assert.Equal(-1, Play.Get<FreeLookCam>("Cameras").x);
+		play.Do("release 1\nwait 0.1");
+		Assert.Equal(0, Play.Get<FreeLookCam>("Cameras").x);
 	}
 
 	[Fact]
@@ -92,15 +111,17 @@ public class LevelTests {
 		Quaternion turned = drum.localRotation;
 		play.Do("wait 0.02");
 		Assert.NotEqual(turned, drum.localRotation);
-		play.Do("touch 95 265");
+		play.Do("touch 1175 85\ntouch 300 400 1\nwait 0.1");
+		Assert.Equal(10, Play.Get<Rigidbody>("Mixer(Clone)").velocity.magnitude, 3);
+		play.Do("release 1\nrelease\nwait 0.1\ntouch 95 265");
 		ParticleSystem cement = Play.Get<ParticleSystem>("FallingCement");
 		Assert.True(cement.isPlaying);
 		Assert.Contains("Audio: CementPourStart", play.Log);
-		play.Do("particles FillArea(Clone) FallingCement 400");
-		Assert.Equal("400/400", Label());
-		Assert.True(Play.Shown("WonContainer"));
 		play.Do("touch 95 85");
 		Assert.False(cement.isPlaying);
+		play.Do("touch 95 265\nparticles FillArea(Clone) FallingCement 400");
+		Assert.Equal("400/400", Label());
+		Assert.True(Play.Shown("WonContainer"));
 	}
 
 	[Fact]
@@ -136,7 +157,9 @@ public class LevelTests {
 
 	[Fact]
 	public void Job10_CraneTurnsLeansAndDeliversHookedBoxes() {
-		Play play = Crane().Do(Lock);
+		Play play = Crane().Do("touch 1175 85\ntouch 300 400 1\nwait 0.1");
+		Assert.Equal(10, Play.Get<Rigidbody>("Crane(Clone)").velocity.magnitude, 3);
+		play.Do("release 1\nrelease\nwait 0.1\n" + Lock);
 		Assert.InRange(Hold(play, "95 85\nwait 0.5", "Turret").y, -16, -15);
 		Assert.InRange(Hold(play, "95 265\nwait 0.5", "Boom").z, -16, -15);
 		Assert.InRange(Hold(play, "275 265\nwait 1", "Boom").z, 14.5f, 15.5f);
@@ -147,6 +170,9 @@ public class LevelTests {
 		Assert.True(Play.Shown("WonContainer"));
 		Assert.Empty(GUI.Drawn);
 		Assert.Equal(1, PlayerPrefs.GetInt("contract3completed", 0));
+		Vector3 turret = Play.Find("Turret").transform.localEulerAngles;
+		play.Do("touch 95 85\nwait 0.5");
+		Assert.Equal(turret, Play.Find("Turret").transform.localEulerAngles);
 	}
 
 	[Fact]
@@ -273,17 +299,21 @@ public class LevelTests {
 
 	[Fact]
 	public void Streets_HoldAGeneratedStepOfTheLargestSize() {
-		string folder = new Play().Folder;
-		MissionDTO dto = Serializer.LoadSerializableObjectFromFile<MissionDTO>(folder + "/mission0");
-		dto.Steps = new[] { new Step { TypeVehicle = MissionType.STEAMROLLER, Amount = 19 }, new Step { TypeVehicle = MissionType.STEAMROLLER, Amount = 19 } };
-		Serializer.SaveSerializableObjectToFile(dto, folder + "/mission0");
-		Play play = new Play("", folder);
-		PlayerPrefs.SetInt("VehicleSTEAMROLLER", 1);
-		play.Do("wait 3.1\nclick Mission(Clone)#1\nclick Play\nwait 0.1");
+		Play play = Saved("Level1", new Step { TypeVehicle = MissionType.STEAMROLLER, Amount = 19 }, new Step { TypeVehicle = MissionType.STEAMROLLER, Amount = 19 });
 		for (int i = 1; i <= 38; i++) {
 			play.Do("trigger StreetPiece(Clone)#" + i + " Roller\nwait 0.02");
 		}
 		Assert.True(GameController.Instance._dto.LevelWon);
+	}
+
+	[Fact]
+	public void Areas_AStepWithNoFreeSlotLeftIsSkippedAndTheLevelStillStarts() {
+		MissionType[] types = { MissionType.LOADER, MissionType.LOADER, MissionType.LOADER, MissionType.LOADER, MissionType.EXCAVATOR,
+			MissionType.LOADER, MissionType.MIXER, MissionType.EXCAVATOR, MissionType.CRANE, MissionType.CRANE, MissionType.CRANE };
+		Saved("Level2", types.Select(t => new Step { TypeVehicle = t, Amount = 2 }).ToArray());
+		Assert.True(Play.Shown("Loader(Clone)"));
+		Assert.Equal("0/2", Label());
+		Assert.Equal("01:59", Play.Text("Countdown"));
 	}
 
 	[Fact]

@@ -23,11 +23,12 @@ namespace UnityEngine {
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
 	public struct Touch {
+		public int fingerId;
 		public Vector2 position;
 		public TouchPhase phase;
 	}
 
-	/// <summary>Holds the input the host sets: one touch, tilt, mouse axes and clicks.</summary>
+	/// <summary>Holds the input the host sets: touches, tilt, mouse axes and clicks.</summary>
 	public static class Input {
 		static readonly List<Touch> _touches = new List<Touch>();
 		static readonly Dictionary<string, float> _axes = new Dictionary<string, float>();
@@ -40,18 +41,20 @@ namespace UnityEngine {
 		public static float GetAxis(string axisName) { return _axes.TryGetValue(axisName, out float value) ? value : 0; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && _mouseDown; }
 
-		/// <summary>Puts a finger down, or moves the one that is down; pixels from the bottom left.</summary>
-		public static void SetTouch(Vector2 position) {
-			if (_touches.Count == 0) {
-				_touches.Add(new Touch { position = position, phase = TouchPhase.Began });
+		/// <summary>Puts a finger down, or moves it if it is down; pixels from the bottom left.</summary>
+		public static void SetTouch(Vector2 position, int finger = 0) {
+			int i = _touches.FindIndex(t => t.fingerId == finger);
+			if (i < 0) {
+				_touches.Add(new Touch { fingerId = finger, position = position, phase = TouchPhase.Began });
 			} else {
-				_touches[0] = new Touch { position = position, phase = TouchPhase.Moved };
+				_touches[i] = new Touch { fingerId = finger, position = position, phase = TouchPhase.Moved };
 			}
 		}
 
-		/// <summary>Lifts the finger: the next frame sees it Ended, the one after sees no touch.</summary>
-		public static void ReleaseTouch() {
-			if (_touches.Count > 0) _touches[0] = new Touch { position = _touches[0].position, phase = TouchPhase.Ended };
+		/// <summary>Lifts the finger: the next frame sees it Ended, the one after sees it gone.</summary>
+		public static void ReleaseTouch(int finger = 0) {
+			int i = _touches.FindIndex(t => t.fingerId == finger);
+			if (i >= 0) _touches[i] = new Touch { fingerId = finger, position = _touches[i].position, phase = TouchPhase.Ended };
 		}
 
 		/// <summary>Sets an axis for the next frame.</summary>
@@ -64,7 +67,7 @@ namespace UnityEngine {
 
 		internal static void EndFrame() {
 			_touches.RemoveAll(t => t.phase == TouchPhase.Ended);
-			for (int i = 0; i < _touches.Count; i++) _touches[i] = new Touch { position = _touches[i].position, phase = TouchPhase.Stationary };
+			for (int i = 0; i < _touches.Count; i++) _touches[i] = new Touch { fingerId = _touches[i].fingerId, position = _touches[i].position, phase = TouchPhase.Stationary };
 			_axes.Clear();
 			_mouseDown = false;
 		}
