@@ -96,13 +96,13 @@ public class Shovel : MonoBehaviour
     }
 
     /// <summary>
-    /// Accepts any tag that names a ConstructionMaterialType value, not just AcceptedTypes.
+    /// Accepts only the tags that name one of AcceptedTypes.
     /// </summary>
     bool IsValid(string tag)
     {
         bool ok = false;
 
-        foreach (var v in System.Enum.GetValues(typeof(ConstructionMaterialType)))
+        foreach (var v in AcceptedTypes)
         {
             if (tag == v.ToString())
             {

@@ -351,6 +351,8 @@ public class LevelTests {
 		play.Do(Scoop + "\nwait 1");
 		Assert.False(load.gameObject.activeSelf);
 		Assert.Equal(y, pile.localPosition.y);
+		play.Do("touch 995 265\nwait 3\ntrigger Shovel CraneBox(Clone)#1\nwait 1\nleave Shovel CraneBox(Clone)#1\nrelease");
+		Assert.False(load.gameObject.activeSelf);
 	}
 
 	[Fact]
