@@ -9,6 +9,7 @@ using Xunit;
 public class LevelTests {
 	const string Lock = "touch 95 625\nrelease";
 	const string Scoop = "trigger Shovel DirtMountain\nleave Shovel DirtMountain";
+	const string DriveWhilePanning = "touch 1175 85\ntouch 300 400 1\nwait 0.1";
 	const string Streets = "trigger StreetPiece(Clone)#1 Roller\ntrigger StreetPiece(Clone)#2 Roller\nwait 0.1";
 	const string Boxes = "trigger DropArea(Clone) Box(Clone)#1\ntrigger DropArea(Clone) Box(Clone)#2\ntrigger DropArea(Clone) Box(Clone)#3\nwait 0.1";
 
@@ -97,7 +98,7 @@ public class LevelTests {
 		Near(new Vector3(0, 0.5f, -1.68f), lift.localPosition);
 		play.Do("release\ntrigger DropArea(Clone) Box(Clone)#1");
 		Assert.Equal("1/3", Label());
-		play.Do("wait 0.1\ntouch 1175 85\ntouch 300 400 1\nwait 0.1");
+		play.Do("wait 0.1\n" + DriveWhilePanning);
 		Assert.Equal(10, loader.GetComponent<Rigidbody>().velocity.magnitude, 3);
 		Assert.Equal(-1, Play.Get<FreeLookCam>("Cameras").x);
 		play.Do("release 1\nwait 0.1");
@@ -111,7 +112,7 @@ public class LevelTests {
 		Quaternion turned = drum.localRotation;
 		play.Do("wait 0.02");
 		Assert.NotEqual(turned, drum.localRotation);
-		play.Do("touch 1175 85\ntouch 300 400 1\nwait 0.1");
+		play.Do(DriveWhilePanning);
 		Assert.Equal(10, Play.Get<Rigidbody>("Mixer(Clone)").velocity.magnitude, 3);
 		play.Do("release 1\nrelease\nwait 0.1\ntouch 95 265");
 		ParticleSystem cement = Play.Get<ParticleSystem>("FallingCement");
@@ -157,7 +158,7 @@ public class LevelTests {
 
 	[Fact]
 	public void Job10_CraneTurnsLeansAndDeliversHookedBoxes() {
-		Play play = Crane().Do("touch 1175 85\ntouch 300 400 1\nwait 0.1");
+		Play play = Crane().Do(DriveWhilePanning);
 		Assert.Equal(10, Play.Get<Rigidbody>("Crane(Clone)").velocity.magnitude, 3);
 		play.Do("release 1\nrelease\nwait 0.1\n" + Lock);
 		Assert.InRange(Hold(play, "95 85\nwait 0.5", "Turret").y, -16, -15);
