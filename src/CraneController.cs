@@ -40,7 +40,7 @@ public class CraneController : CarUserControl
 		MovementEvents.OnTurnRight += TurnRight;
 		MovementEvents.OnTurnLeft += TurnLeft;
 		MovementEvents.OnLeanForward += LeanForward;
-		MovementEvents.OnLeanBackwards += LeaanBackwards;
+		MovementEvents.OnLeanBackwards += LeanBackwards;
 	}
 
 	void OnDisable()
@@ -52,7 +52,7 @@ public class CraneController : CarUserControl
 		MovementEvents.OnTurnRight -= TurnRight;
 		MovementEvents.OnTurnLeft -= TurnLeft;
 		MovementEvents.OnLeanForward -= LeanForward;
-		MovementEvents.OnLeanBackwards -= LeaanBackwards;
+		MovementEvents.OnLeanBackwards -= LeanBackwards;
 	}
 
 	void LeanForward()
@@ -64,7 +64,7 @@ public class CraneController : CarUserControl
 		Crane1.transform.localEulerAngles = newAngle;
 	}
 
-	void LeaanBackwards()
+	void LeanBackwards()
 	{
 		Vector3 angle = Crane1.transform.localEulerAngles;
 		Vector3 newAngle = new Vector3(angle.x, angle.y, angle.z += Time.deltaTime * RotationSpeed);

@@ -27,7 +27,7 @@ public class ExcavatorController : CarUserControl
 		MovementEvents.OnTurnRight += TurnRight;
 
 		MovementEvents.OnLeanForward += LeanForward;
-		MovementEvents.OnLeanBackwards += LeaanBackwards;
+		MovementEvents.OnLeanBackwards += LeanBackwards;
 		// The expand and contract buttons tilt Arm2 here instead of extending anything.
 		MovementEvents.OnExpandArm += LeanArmF;
 		MovementEvents.OnContractArm += LeanArmB;
@@ -44,7 +44,7 @@ public class ExcavatorController : CarUserControl
 		MovementEvents.OnTurnRight -= TurnRight;
 
 		MovementEvents.OnLeanForward -= LeanForward;
-		MovementEvents.OnLeanBackwards -= LeaanBackwards;
+		MovementEvents.OnLeanBackwards -= LeanBackwards;
 		MovementEvents.OnExpandArm -= LeanArmF;
 		MovementEvents.OnContractArm -= LeanArmB;
 
@@ -93,7 +93,7 @@ public class ExcavatorController : CarUserControl
 		Arm1.transform.localEulerAngles = newAngle;
 	}
 
-	void LeaanBackwards()
+	void LeanBackwards()
 	{
 		Vector3 angle = Arm1.transform.localEulerAngles;
 		Vector3 newAngle = new Vector3(angle.x, angle.y, angle.z += Time.deltaTime * ArmSpeed);
