@@ -64,7 +64,7 @@ public class ExcavatorController : CarUserControl
 
     void LeanArmFAux()
     {
-        Vector3 angle = (Shovel).transform.localEulerAngles;
+        Vector3 angle = Shovel.transform.localEulerAngles;
         Vector3 newAngle = new Vector3(angle.x, angle.y, angle.z -= Time.deltaTime * ShovelSpeed);
         Shovel.transform.localEulerAngles = newAngle;
     }

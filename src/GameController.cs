@@ -121,8 +121,6 @@ public class GameController:Singleton<GameController> {
 			}
 		}
 		
-		int index = 0;
-		
 		// All steps' areas are laid out up front, not per step, so the free slots are split among
 		// every step of the mission.
 		foreach (Step step in _dto.Steps) {
@@ -193,7 +191,7 @@ public class GameController:Singleton<GameController> {
 					// Containers prefab is tipped -90 degrees about X after placement.
 					addedArea.transform.Rotate(Vector3.right, -90);
 					foreach (var actionArea in addedArea.GetComponentsInChildren<ActionArea>()) {
-						actionArea.MaterialObjective = step.Amount / addedArea.GetComponentsInChildren<ActionArea>().Length;;
+						actionArea.MaterialObjective = step.Amount / addedArea.GetComponentsInChildren<ActionArea>().Length;
 					}
 				}
 			} else if (step.TypeVehicle == MissionType.CRANE) {

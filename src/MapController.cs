@@ -46,8 +46,7 @@ public class MapController : MonoBehaviour {
                 // A won mission pays out only after MinutesToCompletion has passed since
                 // StartingTime; until then the button shows the remaining time.
                 if (dto.LevelWon) {
-                    DateTime startingTime = DateTime.Now;
-                    startingTime = button.Dto.StartingTime;
+                    DateTime startingTime = button.Dto.StartingTime;
                     var timeWorking = DateTime.Now - startingTime;
                     if (timeWorking.TotalMinutes >= button.Dto.MinutesToCompletion) {
                         toComplete.Add(dto);
@@ -234,7 +233,7 @@ public class MapController : MonoBehaviour {
         SaveLastMissions();
     }
     
-    IEnumerator SendPush(MissionDTO _dto) {
+    IEnumerator SendPush(MissionDTO dto) {
         yield return new WaitForEndOfFrame();
     }
 
