@@ -55,8 +55,8 @@ public class CraneArm : MonoBehaviour {
 	/// 1 extend past either end.
 	/// </summary>
 	public void MoveArm(float percentage) {
-		var proportion = EndPosition - InitialPosition;
-		Vector3 result = proportion * percentage;
+		var diff = EndPosition - InitialPosition;
+		Vector3 result = diff * percentage;
 		result += InitialPosition;
 		transform.localPosition = result;
 		

@@ -14,7 +14,7 @@ public class Shovel : MonoBehaviour
 
     private float initialDeviation = 0;
     private float finalDeviation = 0;
-    private float score = 0;
+    private float load = 0;
 
     private bool isCharged;
 
@@ -38,12 +38,12 @@ public class Shovel : MonoBehaviour
             {
                 FallingDirt.Play();
                 // A full load of 1 takes five seconds to empty.
-                score -= Time.deltaTime / 5.0f;
-                DirtTaken.MoveArm(score);
+                load -= Time.deltaTime / 5.0f;
+                DirtTaken.MoveArm(load);
                 // The load marker is hidden only once the load reaches zero.
-                if (score < 0)
+                if (load < 0)
                 {
-                    score = 0;
+                    load = 0;
                     isCharged = false;
                     FallingDirt.Stop();
                     DirtTaken.gameObject.SetActive(false);
@@ -74,17 +74,17 @@ public class Shovel : MonoBehaviour
             float dif = Mathf.Abs(initialDeviation - finalDeviation);
             // Size of the scoop: turning 60 degrees inside the pile gives a load of 1, 30 gives
             // 0.5.
-            score = dif / 60.0f;
+            load = dif / 60.0f;
             // Leaving while already tipped past 50 counts as no load.
             if (finalDeviation >= 50)
             {
-                score = 0;
+                load = 0;
             }
             else
             {
                 isCharged = true;
                 DirtTaken.gameObject.SetActive(true);
-                DirtTaken.MoveArm(score);
+                DirtTaken.MoveArm(load);
 
                 //take stuff from pile
                 DirtMountain dirt = col.GetComponent<DirtMountain>();
